@@ -82,24 +82,21 @@ namespace Calveren.Plugin
         {
             double cos = Math.Cos(angle);
             double sin = Math.Sin(angle);
-            foreach (var outline in Drawing.Objects[id].Outlines)
-            {
-                for (int i = 0; i < outline.Length; i++)
-                {
-                    var p = outline[i];
-                    outline[i] = new Point(p.x * cos - p.y * sin, p.x * sin + p.y * cos, p.z);
-                }
-            }
+            ChangePoints(id, p => new Point(p.x * cos - p.y * sin, p.x * sin + p.y * cos, p.z));
         }
 
         public static void ObjectMove(ulong id, Point from, Point to)
+        {
+            ChangePoints(id, p => new Point(p.x + to.x - from.x, p.y + to.y - from.y, p.z + to.z - from.z));
+        }
+
+        private static void ChangePoints(ulong id, Func<Point, Point> change)
         {
             foreach (var outline in Drawing.Objects[id].Outlines)
             {
                 for (int i = 0; i < outline.Length; i++)
                 {
-                    var p = outline[i];
-                    outline[i] = new Point(p.x + to.x - from.x, p.y + to.y - from.y, p.z + to.z - from.z);
+                    outline[i] = change(outline[i]);
                 }
             }
         }
