@@ -166,8 +166,8 @@ namespace DrawMethod_LBT_4LB_ZT_CT_N
                     // The color entry must be present in the text parameters and in a form
                     // WebColorConverter can read, such as a color name or a #RRGGBB value; if it
                     // is missing the lookup throws after the solid has already been made.
-                    var clor = (System.Drawing.Color)new System.Web.UI.WebControls.WebColorConverter().ConvertFromString(s["color"]);
-                    Tools.SetObjectColor(loft, clor.R, clor.G, clor.B);
+                    var color = (System.Drawing.Color)new System.Web.UI.WebControls.WebColorConverter().ConvertFromString(s["color"]);
+                    Tools.SetObjectColor(loft, color.R, color.G, color.B);
                 }
                 );
         }
